@@ -3,13 +3,13 @@ using UnityEngine;
 
 [Serializable]
 public class ObjectDrop : UnityEngine.MonoBehaviour {
-	public override void Start () {
+	public virtual void Start () {
 		touchMove = ((TouchMove)(GetComponent (typeof(TouchMove))));
 		draggingZone = (GameObject.Find ("ObjectZones"));
 		dropZones = ((ObjectZones)(draggingZone.GetComponent (typeof(ObjectZones))));
 	}
 
-	public override void Update () {
+	public virtual void Update () {
 		GameObject dupObject;
 		GameObject defaultZone;
 		if (touchMove.IsDragging ()) {
@@ -51,14 +51,14 @@ public class ObjectDrop : UnityEngine.MonoBehaviour {
 		}
 	}
 
-	public override void DestroyObject () {
+	public virtual void DestroyObject () {
 		Destroy (gameObject);
 	}
 
 	public ObjectDrop () {
 	}
 
-	public override void Main () {
+	public virtual void Main () {
 	}
 
 	private TouchMove touchMove;

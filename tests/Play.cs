@@ -1,0 +1,50 @@
+// Drives the game as a player would: the example's own host, level loader and input runner.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class Play : IDisposable
+{
+	protected readonly string saveFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+
+	private readonly StringWriter log = new StringWriter();
+
+	private readonly TextWriter console = Console.Out;
+
+	protected Play()
+	{
+		Console.SetOut(log);
+	}
+
+	public void Dispose()
+	{
+		Console.SetOut(console);
+		if (Directory.Exists(saveFolder)) Directory.Delete(saveFolder, true);
+	}
+
+	protected string Log { get { return log.ToString(); } }
+
+	// Starts the game at the intro and plays the lines.
+	protected void Start(params string[] lines)
+	{
+		Host.Start(saveFolder);
+		Run(lines);
+	}
+
+	// Starts the game and skips the intro with a click.
+	protected void Home(params string[] lines)
+	{
+		Start("mousedown 512 384", "mouseup 512 384");
+		Run(lines);
+	}
+
+	protected static void Run(params string[] lines)
+	{
+		foreach (string line in lines) Host.Step(line);
+	}
+
+	protected static GameObject Find(string name) { return GameObject.Find(name); }
+}
