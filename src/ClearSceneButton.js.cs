@@ -20,7 +20,7 @@ public class ClearSceneButton : TouchButton
 		gameController = GameObject.FindWithTag("GameController");
 	}
 
-	public virtual void OnTap()
+	public override void OnTap()
 	{
 		sceneMenu.SetActive(false);
 		DestroyAllObjects();

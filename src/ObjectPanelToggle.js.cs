@@ -72,7 +72,7 @@ public class ObjectPanelToggle : TouchButton
 		if (showPanel) HidePanel(true); else ShowPanel();
 	}
 
-	public virtual void OnTap()
+	public override void OnTap()
 	{
 		Toggle();
 	}

@@ -12,7 +12,7 @@ public class ParentZoneTrigger : TouchButton
 	{
 	}
 
-	public virtual void OnTap()
+	public override void OnTap()
 	{
 		parentZonePopup.SetActive(true);
 		float duration = 0.35F;

@@ -27,7 +27,7 @@ public class SceneMenuButton : TouchButton
 		}
 	}
 
-	public virtual void OnTap()
+	public override void OnTap()
 	{
 		// Locked scenes open the shop instead of loading.
 		if (locked) GameObject.FindWithTag("Shop").SendMessage("ShowShop"); else GameObject.FindWithTag("GameController").SendMessage("LoadScene", sceneName);

@@ -15,7 +15,7 @@ public class SceneMenuToggle : TouchButton
 		sceneMenu = GameObject.FindWithTag("SceneMenu");
 	}
 
-	public virtual void OnTap()
+	public override void OnTap()
 	{
 		ToggleMenu();
 	}

@@ -76,6 +76,15 @@ public class TouchController : MonoBehaviour {
 				touches.Add(touch);
 			}
 		}
+		// mouse, as touch 0 (Left Alt: a double tap)
+		else if(enableMouse && (isMouseDown || Input.GetMouseButtonDown(0))){
+			var mouse= new ATouch();
+			var phase= Input.GetMouseButtonDown(0) ? TouchPhase.Began : Input.GetMouseButton(0) ? TouchPhase.Moved : TouchPhase.Ended;
+			isMouseDown= phase != TouchPhase.Ended;
+			mouse.populateFromMouse(phase);
+			
+			touches.Add(mouse);
+		}
 		
 		// is not touching anything
 		if(touches.Count == 0){
