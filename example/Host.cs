@@ -41,6 +41,9 @@ public static class Host
 		fingers.Clear();
 		mouseHeld = leftAlt = false;
 		lastUpTime = -1;
+		// No button held or just released before the game starts.
+		Input.SetFrame(new Touch[0], false, mouse, false);
+		Input.SetFrame(new Touch[0], false, mouse, false);
 		Engine.Load("Intro");
 	}
 

@@ -79,14 +79,14 @@ public static class Levels
 		Make("Shop", null, 0, 0, 0, "Shop", null).AddComponent<Shop>();
 
 		// The parents' zone: its trigger top right, the popup above the screen until opened.
-		GameObject trigger = Make("ParentZoneTrigger", null, 4.6f, 3.3f, 0, null, "GUI");
+		GameObject trigger = Make("ParentZoneTrigger", null, 4.6f, 3.3f, -2, null, "GUI");
 		Art(trigger, "parents", 0.8f, 0.8f, "GUI", 1, true);
 		ParentZoneTrigger parentZoneTrigger = trigger.AddComponent<ParentZoneTrigger>();
 		GameObject parentZone = Make("ParentZone", null, 0, 3.49f, -1, null, null);
 		GameObject content = Make("Content", parentZone.transform, 0, -4, 0, null, "GUI");
 		Art(content, "parents-page", 12.8f, 25.6f, "GUI", 10, true);
 		content.AddComponent<ParentZonePopup>();
-		GameObject playButtons = Make("PlayButtons", parentZone.transform, 0, -1, -1, null, "GUI");
+		GameObject playButtons = Make("PlayButtons", parentZone.transform, 0, 7, -1, null, "GUI");
 		Art(playButtons, "play-buttons", 4, 1, "GUI", 11, false);
 		playButtons.SetActive(false);
 		parentZone.SetActive(false);

@@ -1,6 +1,7 @@
 // Drives the game as a player would: the example's own host, level loader and input runner.
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -47,4 +48,18 @@ public abstract class Play : IDisposable
 	}
 
 	protected static GameObject Find(string name) { return GameObject.Find(name); }
+
+	// Drags the tree down out of the panel and drops it at world (-1.12, -0.74).
+	protected static readonly string[] PlaceTree = { "down 0 120 570", "move 0 120 560", "move 0 400 300", "up 0", "wait 0.5" };
+
+	// The active piece of that name whose parent has that name.
+	protected static GameObject Piece(string name, string parent)
+	{
+		return GameObject.FindGameObjectsWithTag("Object").SingleOrDefault(o => o.name == name && o.transform.parent.name == parent);
+	}
+
+	protected static void Near(float expected, float actual)
+	{
+		Assert.InRange(actual, expected - 0.01f, expected + 0.01f);
+	}
 }
