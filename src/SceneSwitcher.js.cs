@@ -92,9 +92,9 @@ public class SceneSwitcher : MonoBehaviour
 					objData.AddField("z", obj.renderer.sortingOrder);
 					objData.AddField("sx", obj.transform.localScale.x);
 					objData.AddField("sy", obj.transform.localScale.y);
-					// Stores only the z component of the rotation quaternion, not an angle;
-					// loading writes it back the same way.
-					objData.AddField("r", obj.transform.rotation.z);
+					// Stores only the z component of the rotation quaternion, taken with w >= 0,
+					// not an angle; loading rebuilds w from it.
+					objData.AddField("r", obj.transform.rotation.w < 0 ? -obj.transform.rotation.z : obj.transform.rotation.z);
 					objData.AddField("p", parent.gameObject.name);
 					jsonObjects.Add(objData);
 				}
@@ -210,6 +210,7 @@ public class SceneSwitcher : MonoBehaviour
 			float rot_z = (float) (objectData["r"].n);
 			Quaternion rotation = obj.transform.rotation;
 			rotation.z = (float) (rot_z = objectData["r"].n);
+			rotation.w = Mathf.Sqrt(1 - rot_z*rot_z);
 			obj.transform.rotation = rotation;
 			// Saved sorting order is restored so overlapping objects stack as they were.
 			obj.renderer.sortingOrder = (int) objectData["z"].n;

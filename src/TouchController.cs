@@ -11,7 +11,7 @@ public class TouchController : MonoBehaviour {
 	public bool enableTouch = true;
 	
 	/// <summary>
-	/// One slot per touch index, holding the object that touch is bound to; empty until the first
+	/// One slot per finger id, holding the object that finger is bound to; empty until the first
 	/// touch arrives.
 	/// </summary>
 	private GameObject[] touchedObjects = new GameObject[0];
@@ -97,9 +97,11 @@ public class TouchController : MonoBehaviour {
 				touchedObjects= new GameObject[10];
 			}
 			
-			// index i will be always representing a single touch
-			for(var i= 0; i < touches.Count; i++){
-				var touch= touches[i] as ATouch;
+			// index i will be always representing a single touch: its finger, as the array index
+			// shifts when an earlier finger lifts
+			for(var n= 0; n < touches.Count; n++){
+				var touch= touches[n] as ATouch;
+				var i= touch.touch.fingerId;
 				
 				GameObject go= null;
 				
@@ -122,19 +124,18 @@ public class TouchController : MonoBehaviour {
 						for(var j= 0; j < touchedObjects.Length; j++){
 							// for each different touch index
 							if(j != i && touchedObjects[i] == touchedObjects[j]){
-								// A match beyond the current touch count is a leftover slot, so
-								// there is no multi touch.
-								if(j < touches.Count) multiTouch= touches[j] as ATouch;
+								// A match whose finger is not down is a leftover slot, so there is
+								// no multi touch.
+								multiTouch= touches.Find(t => t.touch.fingerId == j);
 								break;
 							}
 						}
 						// if there's a suitable multitouch object and both objects are in an acive phase
 						if(multiTouch != null && IsActiveTouch(multiTouch) && IsActiveTouch(touch)){
 							// Each of the two touches reaches this in one frame, so TouchMulti
-							// arrives twice per frame with the pair swapped, and the current touch
-							// is always second.
+							// arrives twice per frame, both times with the pair in finger order.
 							go= touchedObjects[i] as GameObject;
-							go.SendMessage("TouchMulti", new ATouch[]{multiTouch, touch}, SendMessageOptions.DontRequireReceiver);
+							go.SendMessage("TouchMulti", multiTouch.touch.fingerId < i ? new ATouch[]{multiTouch, touch} : new ATouch[]{touch, multiTouch}, SendMessageOptions.DontRequireReceiver);
 							continue;
 						}
 					}

@@ -56,7 +56,7 @@ public class Tweener {
 	public static int scaleTo (Transform transform, float time, float scale, object delay, object easing){
 		var tween= null as Prime31.GoKitLite.GoKitLite.Tween;
 		// Only x and y are scaled; z is tweened to 0.
-		tween= GoKitLite.instance.scaleTo(transform, time, new Vector3(scale, scale, 0), 0, Easings[(int)easing], false);
+		tween= GoKitLite.instance.scaleTo(transform, time, new Vector3(scale, scale, 0), Convert.ToSingle(delay), Easings[(int)easing], false);
 		return tween.getId();
 	}
 	

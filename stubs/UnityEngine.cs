@@ -438,6 +438,8 @@ namespace UnityEngine
 
 		public static float Min(float a, float b) { return Math.Min(a, b); }
 
+		public static float Sqrt(float f) { return (float) Math.Sqrt(f); }
+
 		public static float DeltaAngle(float current, float target)
 		{
 			float d = (target - current)%360;

@@ -6,7 +6,9 @@ public class PieceTests : Play
 	[Fact]
 	public void DraggingAPieceOutOfThePanelLeavesACopyAndDropsItInTheZoneUnderIt()
 	{
-		Home(PlaceTree);
+		Home("down 0 120 570", "move 0 120 560", "wait 0.1");
+		Near(0.6f, Piece("Tree", "ObjectZones").transform.localScale.x);
+		Run("move 0 400 300", "up 0", "wait 0.5");
 		GameObject copy = Piece("Tree", "PanelObjects"), tree = Piece("Tree", "Zone1");
 		Assert.Equal(-1, copy.renderer.sortingOrder);
 		Near(0.6f, copy.transform.localScale.x);
@@ -24,6 +26,9 @@ public class PieceTests : Play
 		Run("mousedown 390 310", "mousemove 490 260", "mouseup 490 260", "wait 0.5");
 		Near(-0.12f, tree.position.x);
 		Near(-1.24f, tree.position.y);
+		Run("down 0 320 570", "move 0 320 560", "move 0 700 300", "up 0", "wait 0.5");
+		Run("down 0 480 260", "down 1 720 320", "up 0", "move 1 720 220", "up 1", "wait 0.5");
+		Near(-1.74f, Piece("Cat", "Zone1").transform.position.y);
 		Run("down 0 490 250", "up 0", "down 0 490 250", "up 0", "wait 0.5");
 		Near(-1, tree.localScale.x);
 		Run("alt on", "mousedown 490 250", "mouseup 490 250", "alt off", "wait 0.5");
@@ -36,7 +41,9 @@ public class PieceTests : Play
 		Run("move 1 450 330", "up 0", "up 1", "wait 0.5");
 		Assert.InRange(2*System.Math.Atan2(tree.rotation.z, tree.rotation.w)*180/System.Math.PI, 89.9, 90.1);
 
-		Run("down 0 490 250", "move 0 490 500", "move 0 490 760", "up 0", "wait 0.1");
+		Run("down 0 490 250", "move 0 490 570", "up 0", "down 0 500 475", "down 1 500 685", "wait 0.1", "up 0", "up 1");
+		Assert.True(tree);
+		Run("down 0 500 475", "move 0 500 700", "up 0", "wait 0.1");
 		Assert.False(tree);
 	}
 

@@ -32,7 +32,8 @@ public class SaveTests : Play
 	public void PlacedPiecesAreSavedOnPauseAndQuitAndRestoredWithTheMenu()
 	{
 		Home(PlaceTree);
-		Run("down 0 390 310", "up 0", "down 0 390 310", "up 0", "wait 0.5", "pause");
+		Run("down 0 390 310", "up 0", "down 0 390 310", "up 0", "wait 0.5");
+		Run("down 0 390 310", "down 1 470 310", "move 1 390 390", "move 1 310 310", "move 1 390 230", "up 0", "up 1", "wait 0.5", "pause");
 		Assert.Contains("\"n\":\"Tree\"", File.ReadAllText(SaveFile));
 		File.Delete(SaveFile);
 		Run("quit");
@@ -43,6 +44,7 @@ public class SaveTests : Play
 		Near(-1.12f, tree.localPosition.x);
 		Near(-0.74f, tree.localPosition.y);
 		Near(-1, tree.localScale.x);
+		Assert.InRange((2*System.Math.Atan2(tree.rotation.z, tree.rotation.w)*180/System.Math.PI + 360)%360, 269.9, 270.1);
 		Assert.Equal(0, tree.renderer.sortingOrder);
 		Assert.Null(Find("SceneMenu"));
 		Run("wait 0.6");
