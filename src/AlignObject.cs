@@ -39,7 +39,7 @@ public class AlignObject : MonoBehaviour
 		// Places the sprite's left edge at the camera's left edge plus margin; with half-width 1.5
 		// and margin 0.2, the center sits 1.7 units right of the screen's left edge.
 		float posX = x + ((SpriteRenderer) GetComponent(typeof(SpriteRenderer))).bounds.size.x/2.0f + margin;
-		transform.position = new Vector3((float) (posX = posX), (float) (transform.position.y), (float) (transform.position.z));
+		transform.position = new Vector3(posX, transform.position.y, transform.position.z);
 	}
 
 	public virtual void AlignToRight()
@@ -49,14 +49,14 @@ public class AlignObject : MonoBehaviour
 		float x = Camera.main.transform.position.x + width/2.0f;
 		// Mirror of the left case: right edge sits margin units inside the screen's right edge.
 		float posX = x - ((SpriteRenderer) GetComponent(typeof(SpriteRenderer))).bounds.size.x/2.0f - margin;
-		transform.position = new Vector3((float) (posX = posX), (float) (transform.position.y), (float) (transform.position.z));
+		transform.position = new Vector3(posX, transform.position.y, transform.position.z);
 	}
 
 	public virtual void AlingCenter()
 	{
 		// Center alignment ignores sprite width; margin is an offset from the camera's x.
 		float posX = Camera.main.transform.position.x + margin;
-		transform.position = new Vector3((float) (posX = posX), (float) (transform.position.y), (float) (transform.position.z));
+		transform.position = new Vector3(posX, transform.position.y, transform.position.z);
 	}
 
 	public virtual void Main()

@@ -51,7 +51,6 @@ public class BackgroundMove : MonoBehaviour
 	{
 		GameObject current = null;
 		int i = 0;
-		i = 0;
 		while (i < Extensions.get_length(backgrounds))
 		{
 			current = backgrounds[i];
@@ -66,26 +65,24 @@ public class BackgroundMove : MonoBehaviour
 
 		// Nothing is moved while no background is near center or while the centered one is
 		// unchanged, so the repositioning runs only on a switch.
-		if (!current || current == null || currentBgIndex == i) return;
+		if (!current || currentBgIndex == i) return;
 		currentBgIndex = i;
 		int index = i - 1;
 		// Wraps to the last background so the first one still has a left neighbour.
 		if (index < 0) index = Extensions.get_length(backgrounds) - 1;
 		GameObject toTheLeft = backgrounds[index];
 		float bgWidth = ((SpriteRenderer) toTheLeft.GetComponent(typeof(SpriteRenderer))).bounds.size.x;
-		float posX;
 		Vector3 pos = toTheLeft.transform.position;
 		// Neighbour offset uses the neighbour's own width, which assumes adjacent sprites meet
 		// edge to edge only when widths match.
-		pos.x = (float) (posX = current.transform.position.x - bgWidth);
+		pos.x = current.transform.position.x - bgWidth;
 		toTheLeft.transform.position = pos;
 		index = i + 1;
 		if (index >= Extensions.get_length(backgrounds)) index = 0;
 		GameObject toTheRight = backgrounds[index];
 		bgWidth = ((SpriteRenderer) toTheRight.GetComponent(typeof(SpriteRenderer))).bounds.size.x;
-		posX = current.transform.position.x + bgWidth;
 		pos = toTheRight.transform.position;
-		pos.x = (float) (posX = posX);
+		pos.x = current.transform.position.x + bgWidth;
 		toTheRight.transform.position = pos;
 	}
 
@@ -107,7 +104,7 @@ public class BackgroundMove : MonoBehaviour
 			deltaX = x - previousX;
 			previousX = x;
 			Vector3 pos = transform.position;
-			pos.x = (float) (transform.position.x + deltaX);
+			pos.x = transform.position.x + deltaX;
 			transform.position = pos;
 		}
 	}
@@ -121,7 +118,7 @@ public class BackgroundMove : MonoBehaviour
 			float inertia = 5F;
 			// Inertia extrapolates the last frame's movement five times; a final delta of 0.3
 			// glides the strip 1.5 units over half a second.
-			pos.x = (float) (pos.x + deltaX*inertia);
+			pos.x = pos.x + deltaX*inertia;
 			if (RuntimeServices.ToBool(tweenId)) Tweener.stopTween(tweenId);
 			tweenId = Tweener.positionTo(transform, 0.5F, pos, Tweener.EaseOut);
 		}

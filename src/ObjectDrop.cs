@@ -10,23 +10,18 @@ public class ObjectDrop : UnityEngine.MonoBehaviour {
 	}
 
 	public virtual void Update () {
-		GameObject dupObject;
-		GameObject defaultZone;
 		if (touchMove.IsDragging ()) {
 			if (!dragging) {
 				// Only a piece still parented to the palette is duplicated, so pieces already
 				// placed on the play area are moved without leaving copies behind.
-				if (((GameObject)(transform.parent.gameObject)).name == "PanelObjects") {
-					dupObject = null;
-					dupObject = ((GameObject)(Instantiate (gameObject, transform.position, Quaternion.identity)));
+				if (transform.parent.gameObject.name == "PanelObjects") {
+					GameObject dupObject = ((GameObject)(Instantiate (gameObject, transform.position, Quaternion.identity)));
 					dupObject.name = gameObject.name;
 					dupObject.transform.parent = transform.parent;
 					int depth = 1;
 					Vector3 dupPosition = dupObject.transform.position;
-					float assignedDepth;
-					dupPosition.z = (assignedDepth = depth);
-					Vector3 assignedPosition;
-					dupObject.transform.position = (assignedPosition = dupPosition);
+					dupPosition.z = depth;
+					dupObject.transform.position = dupPosition;
 					// The copy stays at the original's spot, drawn one sorting step lower so the
 					// dragged original renders on top of it.
 					dupObject.renderer.sortingOrder = dupObject.renderer.sortingOrder - 1;
@@ -42,7 +37,7 @@ public class ObjectDrop : UnityEngine.MonoBehaviour {
 		} else if (dragging) {
 			dragging = false;
 			// Placement happens only on the first frame after release.
-			defaultZone = dropZones.GetCurrentZone (transform.position);
+			GameObject defaultZone = dropZones.GetCurrentZone (transform.position);
 			if (defaultZone) {
 				transform.parent = defaultZone.transform;
 			} else {

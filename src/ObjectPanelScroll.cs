@@ -42,7 +42,7 @@ public class ObjectPanelScroll : MonoBehaviour
 
 	public virtual void TouchBegan(ATouch touch)
 	{
-		lastPos = (Vector3) touch.position;
+		lastPos = touch.position;
 		scrolling = true;
 		if (RuntimeServices.ToBool(tweenId)) Tweener.stopTween(tweenId);
 	}
@@ -51,7 +51,7 @@ public class ObjectPanelScroll : MonoBehaviour
 	{
 		if (scrolling)
 		{
-			Vector3 touchPos = (Vector3) touch.position;
+			Vector3 touchPos = touch.position;
 			float deltaX = (touchPos - lastPos).x;
 			lastPos = touchPos;
 			lastDeltaX = deltaX;
@@ -59,8 +59,7 @@ public class ObjectPanelScroll : MonoBehaviour
 			// Clamps the panel between the screen's left edge and the point where its right edge
 			// meets the screen's right edge.
 			parentPos.x = Mathf.Max(maxPosX, Mathf.Min(minPosX, parentPos.x + deltaX));
-			float posX = parentPos.x;
-			transform.parent.position = new Vector3((float) (posX = posX), (float) (transform.parent.position.y), (float) (transform.parent.position.z));
+			transform.parent.position = parentPos;
 		}
 	}
 
@@ -83,13 +82,13 @@ public class ObjectPanelScroll : MonoBehaviour
 		float width = height*Camera.main.aspect;
 		// Pins the parent's position at the screen's left edge, which assumes the panel's pivot is
 		// at its left side.
-		float posX = (float) (Camera.main.transform.position.x - width/2.0f);
-		transform.parent.position = new Vector3((float) (posX = posX), (float) (transform.parent.position.y), (float) (transform.parent.position.z));
+		float posX = Camera.main.transform.position.x - width/2.0f;
+		transform.parent.position = new Vector3(posX, transform.parent.position.y, transform.parent.position.z);
 		minPosX = posX;
 		float panelWidth = ((SpriteRenderer) transform.GetComponent(typeof(SpriteRenderer))).bounds.size.x;
 		// With screen width 10 and panel width 25, maxPosX is posX minus 15, the furthest left the
 		// panel may scroll.
-		maxPosX = (float) (posX + -panelWidth + width);
+		maxPosX = posX - panelWidth + width;
 	}
 
 	public virtual void Main()

@@ -45,8 +45,8 @@ public class ObjectPanelToggle : TouchButton
 		float width = height*Camera.main.aspect;
 		// Keeps the toggle 0.7 units in from the screen's right edge whatever the panel's scroll
 		// position.
-		float posX = (float) ((Camera.main.transform.position.x + width/2.0f) - 0.7f);
-		transform.position = new Vector3((float) (posX = posX), (float) (transform.position.y), (float) (transform.position.z));
+		float posX = Camera.main.transform.position.x + width/2.0f - 0.7f;
+		transform.position = new Vector3(posX, transform.position.y, transform.position.z);
 	}
 
 	public virtual void ShowPanel()

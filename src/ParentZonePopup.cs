@@ -31,30 +31,19 @@ public class ParentZonePopup : MonoBehaviour
 		Camera cam = Camera.main;
 		float width = cam.orthographicSize*2.0f*cam.aspect;
 		float popupWidth = transform.renderer.bounds.size.x;
-		float scale;
-		Vector3 locPos;
-		float posY;
-		float scale_x;
-		Vector3 localScaleX;
-		float scale_y;
-		Vector3 localScaleY;
+		float scale = width/popupWidth;
 		// Shrinks the popup to screen width only when it is wider than the screen; it is never
 		// enlarged.
-		if (!((scale = (float) (width/popupWidth)) >= 1))
+		if (scale < 1)
 		{
 			// Local y is scaled with the popup so its offset shrinks in proportion to its size.
-			posY = (float) (transform.localPosition.y*scale);
-			locPos = transform.localPosition;
-			locPos.y = (float) (posY = posY);
+			Vector3 locPos = transform.localPosition;
+			locPos.y = transform.localPosition.y*scale;
 			transform.localPosition = locPos;
-			scale_x = (float) (scale);
-			localScaleX = transform.localScale;
-			localScaleX.x = (float) (scale_x = scale);
-			transform.localScale = localScaleX;
-			scale_y = (float) (scale);
-			localScaleY = transform.localScale;
-			localScaleY.y = (float) (scale_y);
-			transform.localScale = localScaleY;
+			Vector3 localScale = transform.localScale;
+			localScale.x = scale;
+			localScale.y = scale;
+			transform.localScale = localScale;
 			// The scroll limit depends on screen width, with 10.24 units getting a tighter limit
 			// than other narrow screens; exact float equality means near values fall to the other
 			// case.
@@ -78,12 +67,12 @@ public class ParentZonePopup : MonoBehaviour
 			float y = touch.position.y;
 			deltaY = y - previousY;
 			previousY = y;
-			float posY = (float) (transform.position.y + deltaY);
+			float posY = transform.position.y + deltaY;
 			// Vertical drag is clamped between maxYPos and 3.2; despite its name, maxYPos is the
 			// lower bound.
 			posY = Mathf.Max(maxYPos, Mathf.Min(3.2f, posY));
 			Vector3 pos = transform.position;
-			pos.y = (float) (posY = posY);
+			pos.y = posY;
 			transform.position = pos;
 		}
 	}
@@ -96,7 +85,7 @@ public class ParentZonePopup : MonoBehaviour
 			Vector3 pos = transform.position;
 			float inertia = 5F;
 			// Flick inertia is five times the last frame's delta, clamped to the same range.
-			pos.y = (float) (Mathf.Max(maxYPos, Mathf.Min(3.2f, pos.y + deltaY*inertia)));
+			pos.y = Mathf.Max(maxYPos, Mathf.Min(3.2f, pos.y + deltaY*inertia));
 			if (RuntimeServices.ToBool(tweenId)) Tweener.stopTween(tweenId);
 			tweenId = Tweener.positionTo(transform, 0.5F, pos, Tweener.EaseOut);
 		}
@@ -106,9 +95,8 @@ public class ParentZonePopup : MonoBehaviour
 	{
 		if (RuntimeServices.ToBool(tweenId)) Tweener.stopTween(tweenId);
 		// Jumps without animating to the lowest allowed y, which shows the popup's top.
-		float posY = maxYPos;
 		Vector3 pos = transform.position;
-		pos.y = (float) (posY = posY);
+		pos.y = maxYPos;
 		transform.position = pos;
 	}
 

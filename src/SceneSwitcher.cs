@@ -102,8 +102,7 @@ public class SceneSwitcher : MonoBehaviour
 
 			// Any save error is logged and swallowed, so a failed save never interrupts the game.
 			string saveString = jsonRoot.Print(false);
-			StreamWriter sw;
-			sw = File.CreateText(LevelFilePath());
+			StreamWriter sw = File.CreateText(LevelFilePath());
 			sw.Write(saveString);
 			sw.Close();
 		}
@@ -199,17 +198,13 @@ public class SceneSwitcher : MonoBehaviour
 			// Local position is set again after parenting because the instantiate position was in
 			// world space.
 			obj.transform.localPosition = pos;
-			float scale_x = (float) (objectData["sx"].n);
-			Vector3 localScaleX = obj.transform.localScale;
-			localScaleX.x = (float) (scale_x = objectData["sx"].n);
-			obj.transform.localScale = localScaleX;
-			float scale_y = (float) (objectData["sy"].n);
-			Vector3 localScaleY = obj.transform.localScale;
-			localScaleY.y = (float) (scale_y = objectData["sy"].n);
-			obj.transform.localScale = localScaleY;
-			float rot_z = (float) (objectData["r"].n);
+			Vector3 localScale = obj.transform.localScale;
+			localScale.x = objectData["sx"].n;
+			localScale.y = objectData["sy"].n;
+			obj.transform.localScale = localScale;
+			float rot_z = objectData["r"].n;
 			Quaternion rotation = obj.transform.rotation;
-			rotation.z = (float) (rot_z = objectData["r"].n);
+			rotation.z = rot_z;
 			rotation.w = Mathf.Sqrt(1 - rot_z*rot_z);
 			obj.transform.rotation = rotation;
 			// Saved sorting order is restored so overlapping objects stack as they were.

@@ -42,25 +42,23 @@ public class Tweener {
 	public static int BounceEaseInOut= 10;
 	
 	// move object to certain position
-	public static int positionTo (Transform transform, float time, Vector3 position, float delay, object easing, object isRelativeTween){
-		var tween= null as Prime31.GoKitLite.GoKitLite.Tween;
-		tween= GoKitLite.instance.positionTo(transform, time, position, delay, Easings[(int)easing], (bool)isRelativeTween);
+	public static int positionTo (Transform transform, float time, Vector3 position, float delay, int easing, bool isRelativeTween){
+		var tween= GoKitLite.instance.positionTo(transform, time, position, delay, Easings[easing], isRelativeTween);
 		// Keep this id for stopTween.
 		return tween.getId();
 	}
 	
-	public static int positionTo (Transform transform, float time, Vector3 position, object easing){ return positionTo(transform, time, position, 0f, easing, false); }
+	public static int positionTo (Transform transform, float time, Vector3 position, int easing){ return positionTo(transform, time, position, 0f, easing, false); }
 	public static int positionTo (Transform transform, float time, Vector3 position){ return positionTo(transform, time, position, 0f, EaseNone, false); }
 	
 	// scales object
-	public static int scaleTo (Transform transform, float time, float scale, object delay, object easing){
-		var tween= null as Prime31.GoKitLite.GoKitLite.Tween;
+	public static int scaleTo (Transform transform, float time, float scale, float delay, int easing){
 		// Only x and y are scaled; z is tweened to 0.
-		tween= GoKitLite.instance.scaleTo(transform, time, new Vector3(scale, scale, 0), Convert.ToSingle(delay), Easings[(int)easing], false);
+		var tween= GoKitLite.instance.scaleTo(transform, time, new Vector3(scale, scale, 0), delay, Easings[easing], false);
 		return tween.getId();
 	}
 	
-	public static int scaleTo (Transform transform, float time, float scale, object easing){ return scaleTo(transform, time, scale, 0, easing); }
+	public static int scaleTo (Transform transform, float time, float scale, int easing){ return scaleTo(transform, time, scale, 0, easing); }
 	public static int scaleTo (Transform transform, float time, float scale){ return scaleTo(transform, time, scale, EaseNone); }
 	
 	// Stop a specific tween
@@ -72,8 +70,7 @@ public class Tweener {
 	// does a tap animation
 	public static void tapAnimation (Transform transform){
 		var scale= 0.9f;
-		var tween= null as Prime31.GoKitLite.GoKitLite.Tween;
-		tween= GoKitLite.instance.scaleTo(transform, 0.1f, new Vector3(scale, scale, 0), 0, Easings[EaseNone], false);
+		var tween= GoKitLite.instance.scaleTo(transform, 0.1f, new Vector3(scale, scale, 0), 0, Easings[EaseNone], false);
 		// The shrink to 0.9 takes 0.1 s, then the scale returns to an absolute (1, 1) over another
 		// 0.1 s, whatever the starting scale was.
 		tween.setCompletionHandler(obj => GoKitLite.instance.scaleTo(transform, 0.1f, new Vector3(1, 1, 0), 0, Easings[EaseNone], false));
