@@ -2,7 +2,6 @@ using System;
 using Boo.Lang;
 using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class BackgroundMove : MonoBehaviour
@@ -51,7 +50,7 @@ public class BackgroundMove : MonoBehaviour
 	{
 		GameObject current = null;
 		int i = 0;
-		while (i < Extensions.get_length(backgrounds))
+		while (i < backgrounds.Length)
 		{
 			current = backgrounds[i];
 			if (IsBackgroundInView(current))
@@ -69,7 +68,7 @@ public class BackgroundMove : MonoBehaviour
 		currentBgIndex = i;
 		int index = i - 1;
 		// Wraps to the last background so the first one still has a left neighbour.
-		if (index < 0) index = Extensions.get_length(backgrounds) - 1;
+		if (index < 0) index = backgrounds.Length - 1;
 		GameObject toTheLeft = backgrounds[index];
 		float bgWidth = ((SpriteRenderer) toTheLeft.GetComponent(typeof(SpriteRenderer))).bounds.size.x;
 		Vector3 pos = toTheLeft.transform.position;
@@ -78,7 +77,7 @@ public class BackgroundMove : MonoBehaviour
 		pos.x = current.transform.position.x - bgWidth;
 		toTheLeft.transform.position = pos;
 		index = i + 1;
-		if (index >= Extensions.get_length(backgrounds)) index = 0;
+		if (index >= backgrounds.Length) index = 0;
 		GameObject toTheRight = backgrounds[index];
 		bgWidth = ((SpriteRenderer) toTheRight.GetComponent(typeof(SpriteRenderer))).bounds.size.x;
 		pos = toTheRight.transform.position;

@@ -2,7 +2,6 @@ using System;
 using Boo.Lang;
 using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class ObjectPanelScroll : MonoBehaviour

@@ -1,7 +1,6 @@
 using System;
 using Boo.Lang;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class ObjectZones : MonoBehaviour
@@ -37,7 +36,7 @@ public class ObjectZones : MonoBehaviour
 		// After one size mismatch syncing stops for good, so the error is logged once instead of
 		// every frame.
 		if (!shouldSync) return;
-		if (Extensions.get_length(backgrounds) != Extensions.get_length(zones))
+		if (backgrounds.Length != zones.Length)
 		{
 			Debug.LogError("Objects Zones is not same size as Backgrounds");
 			shouldSync = false;
@@ -45,7 +44,7 @@ public class ObjectZones : MonoBehaviour
 		}
 
 		int i;
-		for (i = 0; i < Extensions.get_length(backgrounds); i++)
+		for (i = 0; i < backgrounds.Length; i++)
 		{
 			GameObject bg = backgrounds[i];
 			GameObject zone = zones[i];

@@ -3,7 +3,6 @@ using System.IO;
 using Boo.Lang;
 using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class SceneSwitcher : MonoBehaviour
@@ -77,7 +76,7 @@ public class SceneSwitcher : MonoBehaviour
 			jsonRoot.AddField("objects", jsonObjects);
 			GameObject[] objects = GameObject.FindGameObjectsWithTag("Object");
 			int i;
-			for (i = 0; i < Extensions.get_length(objects); i++)
+			for (i = 0; i < objects.Length; i++)
 			{
 				GameObject obj = objects[i];
 				Transform parent = obj.transform.parent;
@@ -163,7 +162,7 @@ public class SceneSwitcher : MonoBehaviour
 	{
 		if (sceneObjects == null) return null;
 		int i;
-		for (i = 0; i < Extensions.get_length(sceneObjects); i++)
+		for (i = 0; i < sceneObjects.Length; i++)
 		{
 			GameObject obj = sceneObjects[i];
 			if (RuntimeServices.EqualityOperator(obj.name, name)) return obj;
@@ -176,7 +175,7 @@ public class SceneSwitcher : MonoBehaviour
 	{
 		if (sceneZones == null) return null;
 		int i;
-		for (i = 0; i < Extensions.get_length(sceneZones); i++)
+		for (i = 0; i < sceneZones.Length; i++)
 		{
 			if (RuntimeServices.EqualityOperator(sceneZones[i].name, name)) return sceneZones[i];
 		}
