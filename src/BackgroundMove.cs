@@ -1,6 +1,4 @@
 using System;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -91,7 +89,7 @@ public class BackgroundMove : MonoBehaviour
 		scrolling = true;
 		previousX = x;
 		// A new touch cancels any running inertia tween so the drag follows the finger directly.
-		if (RuntimeServices.ToBool(tweenId)) Tweener.stopTween(tweenId);
+		if (tweenId != null) Tweener.stopTween(tweenId);
 		tweenId = null;
 	}
 
@@ -118,7 +116,7 @@ public class BackgroundMove : MonoBehaviour
 			// Inertia extrapolates the last frame's movement five times; a final delta of 0.3
 			// glides the strip 1.5 units over half a second.
 			pos.x = pos.x + deltaX*inertia;
-			if (RuntimeServices.ToBool(tweenId)) Tweener.stopTween(tweenId);
+			if (tweenId != null) Tweener.stopTween(tweenId);
 			tweenId = Tweener.positionTo(transform, 0.5F, pos, Tweener.EaseOut);
 		}
 	}

@@ -1,6 +1,4 @@
 using System;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -43,7 +41,7 @@ public class ObjectPanelScroll : MonoBehaviour
 	{
 		lastPos = touch.position;
 		scrolling = true;
-		if (RuntimeServices.ToBool(tweenId)) Tweener.stopTween(tweenId);
+		if (tweenId != null) Tweener.stopTween(tweenId);
 	}
 
 	public virtual void TouchMoved(ATouch touch)
@@ -71,7 +69,7 @@ public class ObjectPanelScroll : MonoBehaviour
 		// Inertia target is clamped with the same limits, so a flick never overshoots the panel's
 		// ends.
 		pos.x = Mathf.Max(maxPosX, Mathf.Min(minPosX, pos.x + prevDeltaX));
-		if (RuntimeServices.ToBool(tweenId)) Tweener.stopTween(tweenId);
+		if (tweenId != null) Tweener.stopTween(tweenId);
 		tweenId = Tweener.positionTo(transform.parent, 0.5f, pos, Tweener.EaseOut);
 	}
 

@@ -1,6 +1,4 @@
 using System;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -58,12 +56,12 @@ public class ObjectPanelToggle : TouchButton
 		Tweener.positionTo(transform.parent, 0.5F, panelPos, Tweener.EaseOut);
 	}
 
-	public virtual void HidePanel(object animate)
+	public virtual void HidePanel(bool animate)
 	{
 		showPanel = false;
 		Vector3 panelPos = transform.parent.position;
 		panelPos.y = 3.5f;
-		if (RuntimeServices.ToBool(animate)) Tweener.positionTo(transform.parent, 0.5F, panelPos, Tweener.EaseOut); else transform.parent.position = panelPos;
+		if (animate) Tweener.positionTo(transform.parent, 0.5F, panelPos, Tweener.EaseOut); else transform.parent.position = panelPos;
 	}
 
 	public virtual void Toggle()

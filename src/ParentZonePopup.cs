@@ -1,6 +1,4 @@
 using System;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -56,7 +54,7 @@ public class ParentZonePopup : MonoBehaviour
 		float y = touch.position.y;
 		scrolling = true;
 		previousY = y;
-		if (RuntimeServices.ToBool(tweenId)) Tweener.stopTween(tweenId);
+		if (tweenId != null) Tweener.stopTween(tweenId);
 		tweenId = null;
 	}
 
@@ -86,14 +84,14 @@ public class ParentZonePopup : MonoBehaviour
 			float inertia = 5F;
 			// Flick inertia is five times the last frame's delta, clamped to the same range.
 			pos.y = Mathf.Max(maxYPos, Mathf.Min(3.2f, pos.y + deltaY*inertia));
-			if (RuntimeServices.ToBool(tweenId)) Tweener.stopTween(tweenId);
+			if (tweenId != null) Tweener.stopTween(tweenId);
 			tweenId = Tweener.positionTo(transform, 0.5F, pos, Tweener.EaseOut);
 		}
 	}
 
 	public virtual void ScrollToTop()
 	{
-		if (RuntimeServices.ToBool(tweenId)) Tweener.stopTween(tweenId);
+		if (tweenId != null) Tweener.stopTween(tweenId);
 		// Jumps without animating to the lowest allowed y, which shows the popup's top.
 		Vector3 pos = transform.position;
 		pos.y = maxYPos;

@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -13,7 +11,7 @@ public class SceneSwitcher : MonoBehaviour
 
 	private string nextLevel;
 
-	private object currentLevelName;
+	private string currentLevelName;
 
 	private GameObject sceneMenu;
 
@@ -44,7 +42,7 @@ public class SceneSwitcher : MonoBehaviour
 	public virtual void LoadScene(string name)
 	{
 		// Choosing the scene already loaded does nothing.
-		if (!RuntimeServices.EqualityOperator(name.ToLower(), currentLevelName))
+		if (name.ToLower() != currentLevelName)
 		{
 			loader.SetActive(true);
 			nextLevel = name;
@@ -63,7 +61,7 @@ public class SceneSwitcher : MonoBehaviour
 	public virtual string LevelFilePath()
 	{
 		// One save file per scene, named after the lower-cased scene name.
-		return Path.Combine(Application.persistentDataPath, RuntimeServices.op_Addition(currentLevelName, ".dat"));
+		return Path.Combine(Application.persistentDataPath, currentLevelName + ".dat");
 	}
 
 	public virtual void SaveLevelState()
@@ -140,7 +138,7 @@ public class SceneSwitcher : MonoBehaviour
 					}
 					 catch (Exception) 
 					{
-						Debug.LogError(RuntimeServices.op_Addition("Cant create object for json:", objectsArray[i].Print(true)));
+						Debug.LogError("Cant create object for json:" + objectsArray[i].Print(true));
 					}
 				}
 			}
@@ -158,26 +156,26 @@ public class SceneSwitcher : MonoBehaviour
 		return result;
 	}
 
-	public virtual GameObject GetObjectNamed(object name)
+	public virtual GameObject GetObjectNamed(string name)
 	{
 		if (sceneObjects == null) return null;
 		int i;
 		for (i = 0; i < sceneObjects.Length; i++)
 		{
 			GameObject obj = sceneObjects[i];
-			if (RuntimeServices.EqualityOperator(obj.name, name)) return obj;
+			if (obj.name == name) return obj;
 		}
 
 		return null;
 	}
 
-	public virtual GameObject GetZoneNamed(object name)
+	public virtual GameObject GetZoneNamed(string name)
 	{
 		if (sceneZones == null) return null;
 		int i;
 		for (i = 0; i < sceneZones.Length; i++)
 		{
-			if (RuntimeServices.EqualityOperator(sceneZones[i].name, name)) return sceneZones[i];
+			if (sceneZones[i].name == name) return sceneZones[i];
 		}
 
 		return null;
