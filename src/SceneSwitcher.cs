@@ -199,10 +199,10 @@ public class SceneSwitcher : MonoBehaviour
 			localScale.x = objectData["sx"].n;
 			localScale.y = objectData["sy"].n;
 			obj.transform.localScale = localScale;
-			float rot_z = objectData["r"].n;
+			float rotZ = objectData["r"].n;
 			Quaternion rotation = obj.transform.rotation;
-			rotation.z = rot_z;
-			rotation.w = Mathf.Sqrt(1 - rot_z*rot_z);
+			rotation.z = rotZ;
+			rotation.w = Mathf.Sqrt(1 - rotZ*rotZ);
 			obj.transform.rotation = rotation;
 			// Saved sorting order is restored so overlapping objects stack as they were.
 			obj.renderer.sortingOrder = (int) objectData["z"].n;
