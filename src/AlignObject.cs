@@ -1,9 +1,6 @@
 using System;
 using UnityEngine;
 
-/// <summary>
-/// Component with no behaviour; attaching it changes nothing at runtime.
-/// </summary>
 [Serializable]
 public class AlignObject : MonoBehaviour
 {
