@@ -100,7 +100,7 @@ public class TouchController : MonoBehaviour {
 			// index i will be always representing a single touch: its finger, as the array index
 			// shifts when an earlier finger lifts
 			for(var n= 0; n < touches.Count; n++){
-				var touch= touches[n] as ATouch;
+				var touch= touches[n];
 				var i= touch.touch.fingerId;
 				
 				GameObject go= null;
